@@ -295,7 +295,7 @@ public class InMatchResultView : IHighlightable
     }
 
     /// <summary>
-    /// Both index values act on the user team name.
+    /// Index 0 acts on the user team name, any other on the AI team name.
     /// </summary>
     public void Highlight(int index)
     {
@@ -305,7 +305,7 @@ public class InMatchResultView : IHighlightable
         }
         else
         {
-            HighlightField(_userTeamName);
+            HighlightField(_aiTeamName);
         }
     }
 
@@ -317,7 +317,7 @@ public class InMatchResultView : IHighlightable
         }
         else
         {
-            UnHighlightField(_userTeamName);
+            UnHighlightField(_aiTeamName);
         }
     }
 

@@ -58,12 +58,12 @@ namespace Assets.Content.Scripts.Core.Pawn.Appearance
         {
             // This index selects both the head variant and the body skin texture, so
             // _headAppearances must line up with _faceAndBodyWithoutHairTextures.
-            _randomIndex = Random.Range(0, _faceAndBodyWithoutHairTextures.Length - 1);
+            _randomIndex = Random.Range(0, _faceAndBodyWithoutHairTextures.Length);
 
-            var hairTexture = _hairTextures[Random.Range(0, _hairTextures.Length - 1)];
+            var hairTexture = _hairTextures[Random.Range(0, _hairTextures.Length)];
             // Drawn independently of _randomIndex, so the face texture can differ from the body
             // skin.
-            var faceTexture = _faceAndBodyWithoutHairTextures[Random.Range(0, _faceAndBodyWithoutHairTextures.Length - 1)];
+            var faceTexture = _faceAndBodyWithoutHairTextures[Random.Range(0, _faceAndBodyWithoutHairTextures.Length)];
 
             _headAppearances[_randomIndex].Initialize(hairTexture, faceTexture, true);
         }

@@ -4,6 +4,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Assets.Content.Scripts.Core.UI.Common;
+using Assets.Content.Scripts.Core.UI.Screens.Rating;
 using Assets.Content.Scripts.Core.UI.Common.ScrollBarIndicator;
 using Assets.Content.Scripts.Core.UI.Common.Toggles;
 using Assets.Content.Scripts.System;
@@ -277,15 +278,9 @@ namespace Assets.Content.Scripts.Core.UI.Screens.HallOfFame
         {
             for (var i = 0; i < viewsCount; i++)
             {
-                // Places _seasonInfoViewsInPanelCount - 1 views per panel, with each multiple of
-                // that count moved back one panel. Example: 3 per panel gives a divisor of 2, so
-                // views 0,1,2 go to panel 0 and views 3,4 go to panel 1.
-                var panelIndex = i / (_seasonInfoViewsInPanelCount - 1);
-
-                if (i >= _seasonInfoViewsInPanelCount - 1 && i % (_seasonInfoViewsInPanelCount - 1) == 0)
-                {
-                    panelIndex--;
-                }
+                // Places _seasonInfoViewsInPanelCount views per panel. Example: with 3 per panel,
+                // views 0,1,2 go to panel 0 and views 3,4,5 go to panel 1.
+                var panelIndex = i / _seasonInfoViewsInPanelCount;
 
                 _seasonInfoViews[i] = ObjectCreator<SeasonInfoView>
                     .CreateObjectWithComponent(_seasonInfoViewPrefab, _seasonInfoPanels[panelIndex].ParentTransform);
@@ -311,7 +306,7 @@ namespace Assets.Content.Scripts.Core.UI.Screens.HallOfFame
             _seasonInfoViews = new SeasonInfoView[length];
         }
 
-        private void HighlightRatingElements(IList<ElementInRatingView> ratingElements)
+        private void HighlightRatingElements(IList<PlayerInRatingView> ratingElements)
         {
             // Highlights nothing when there are fewer rows than colours, so colour i always lands
             // on row i.

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Assets.Content.Scripts.Core.UI.Common;
+using Assets.Content.Scripts.Core.UI.Screens.Rating;
 
 namespace Assets.Content.Scripts.Core.UI.Screens.HallOfFame
 {
@@ -26,7 +27,7 @@ namespace Assets.Content.Scripts.Core.UI.Screens.HallOfFame
         private Text _endDateHolder;
         [Space]
         [SerializeField]
-        private ElementInRatingView[] _elementsInRatingViews;
+        private PlayerInRatingView[] _elementsInRatingViews;
 
         private bool _isCompleted;
 
@@ -70,7 +71,7 @@ namespace Assets.Content.Scripts.Core.UI.Screens.HallOfFame
             }
         }
 
-        public ElementInRatingView[] ElementInRatingViews
+        public PlayerInRatingView[] ElementInRatingViews
         {
             get
             {

@@ -79,9 +79,9 @@ namespace Assets.Content.Scripts.Core.UI.Screens.TeamSelection
 
             _isInitialized = true;
 
-            // Integer division counts only full pages. For example, 10 teams at 4 per page gives
-            // 2, although three pages are created.
-            _scrollBarIndicator.Initialize(_teamsArray.Length / _countInPage);
+            // One mark for every page created, the last one partly filled included. For example,
+            // 10 teams at 4 per page give three pages.
+            _scrollBarIndicator.Initialize((_teamsArray.Length + _countInPage - 1) / _countInPage);
         }
 
         /// <summary>

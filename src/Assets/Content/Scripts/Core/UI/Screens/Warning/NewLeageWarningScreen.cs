@@ -17,16 +17,17 @@ namespace Assets.Content.Scripts.Core.UI.Screens.Warning
 
         [SerializeField] LocalisationController[] _localisationTexts;
 
-        private Cup _cup;
+        private global::Cup _cup;
 
         public void Initialize()
         {
             // Reads the Cup singleton, whose CurrentUserMatch must be set; here the match teams
             // supply ShortName rather than Name.
-            _cup = Cup.Instance;
+            _cup = global::Cup.Instance;
 
             UpdateCurrentStageInfo();
             UpdateCurrentMatchView();
+            UpdateRatingBar();
         }
 
         /// <summary>

@@ -25,7 +25,7 @@ namespace Assets.Content.Scripts.Core.UI.Screens.Matches.NextMatch
         [SerializeField]
         private Text _textButtonTap;
 
-        private Cup _cup;
+        private global::Cup _cup;
 
         [SerializeField]
         private string _commonMatchTitle = "NEXT MATCH";
@@ -34,7 +34,7 @@ namespace Assets.Content.Scripts.Core.UI.Screens.Matches.NextMatch
 
         public void Initialize()
         {
-            _cup = Cup.Instance;
+            _cup = global::Cup.Instance;
 
             UpdateCurrentUserMatchView();
             _textButtonTap.gameObject.SetActive(true);

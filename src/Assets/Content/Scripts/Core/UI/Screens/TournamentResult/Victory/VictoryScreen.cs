@@ -47,10 +47,11 @@ namespace Assets.Content.Scripts.Core.UI.Screens.TournamentResult.Victory
         {
             _gameManager = GameManager.Instance;
 
-            // Only the team info and statistics are filled; the reward, cup icon, rating points
-            // and rating bar are not set from Initialize.
+            // The reward and cup icon are hidden in the inspector and not set from Initialize.
             SetWonTeamInfo(_gameManager.CurrentCompetition.UserTeam);
             SetCupStatisticsView(_gameManager.CurrentCompetition.Statistics);
+            SetTeamRatingPoints();
+            SetRatingBar();
         }
 
         /// <summary>
@@ -74,7 +75,7 @@ namespace Assets.Content.Scripts.Core.UI.Screens.TournamentResult.Victory
         /// Sets the icon in the competition results window
         /// </summary>
         /// <param name="tournament">Competition</param>
-        private void SetIconInResultScreen(Tournament tournament)
+        private void SetIconInResultScreen(TournamentType tournament)
         {
         }
 
@@ -129,7 +130,7 @@ namespace Assets.Content.Scripts.Core.UI.Screens.TournamentResult.Victory
         /// Gets the icon for the cup by the type of the cup
         /// </summary>
         /// <param name="tournament">Type of cup</param>
-        private Sprite GetCupIconByTournamentType(Tournament tournament)
+        private Sprite GetCupIconByTournamentType(TournamentType tournament)
         {
             // The enum value is used as the array index, so the icon arrays must follow the
             // Tournament enum order and have one entry per value.
@@ -140,7 +141,7 @@ namespace Assets.Content.Scripts.Core.UI.Screens.TournamentResult.Victory
         /// Gets the icon for the league by the type of the league
         /// </summary>
         /// <param name="tournament">Type of the league</param>
-        private Sprite GetLeageIconByTournamentType(Tournament tournament)
+        private Sprite GetLeageIconByTournamentType(TournamentType tournament)
         {
             return _leageInResultScreenIcons[(int)tournament];
         }

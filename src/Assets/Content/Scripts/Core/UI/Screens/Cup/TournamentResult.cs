@@ -1,0 +1,9 @@
+namespace Assets.Content.Scripts.Core.UI.Screens.Cup
+{
+    public enum TournamentResult
+    {
+        Gold,
+        Silver,
+        None
+    }
+}

@@ -1,0 +1,4 @@
+public class CompetitionFeatures
+{
+    public int Reward { get; set; }
+}

@@ -1,0 +1,10 @@
+public interface ICompetition
+{
+    Team UserTeam { get; }
+
+    Match<Team> CurrentUserMatch { get; }
+
+    CompetitionStatistics Statistics { get; }
+
+    void DeleteCompetition();
+}
