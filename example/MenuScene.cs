@@ -74,7 +74,8 @@ namespace Example
             ["_stageIndicators"] = 6, ["_tournamentViews"] = TournamentsStorage.CupFeaturesList.Count,
             ["_elementsInRatingViews"] = 3, ["_toggles"] = 2, ["_completedMatchElements"] = 1,
             ["_hiddenWhenLoadingGameObjects"] = 1, ["_cupInResultScreenIcons"] = 2,
-            ["_leageInResultScreenIcons"] = 2
+            ["_leageInResultScreenIcons"] = 2, ["_elementsWin"] = 1, ["_elementsNoteWin"] = 1,
+            ["_homeTeamFlags"] = 1, ["_guestTeamFlags"] = 1
         };
 
         private static readonly Dictionary<string, int> IntValues = new Dictionary<string, int>
