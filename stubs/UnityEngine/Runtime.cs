@@ -10,12 +10,24 @@ namespace UnityEngine
 {
     public static class Time
     {
-        public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
-        public static float time { get; internal set; }
-        public static float unscaledTime { get; internal set; }
+        private static double _time;
+        private static double _unscaledTime;
+
+        public static float deltaTime { get; private set; }
+        public static float unscaledDeltaTime { get; private set; }
+        public static float time { get { return (float)_time; } }
+        public static float unscaledTime { get { return (float)_unscaledTime; } }
         public static float timeScale { get; set; } = 1f;
-        public static int frameCount { get; internal set; }
+        public static int frameCount { get; private set; }
+
+        internal static void Advance(float frameTime)
+        {
+            frameCount++;
+            unscaledDeltaTime = frameTime;
+            deltaTime = frameTime * timeScale;
+            _unscaledTime += frameTime;
+            _time += deltaTime;
+        }
     }
 
     public enum LogType
@@ -148,11 +160,7 @@ namespace UnityEngine
         /// <summary>Runs one frame of the given length: Start, Update, then the coroutines.</summary>
         public static void Step(float deltaTime)
         {
-            Time.frameCount++;
-            Time.unscaledDeltaTime = deltaTime;
-            Time.deltaTime = deltaTime * Time.timeScale;
-            Time.unscaledTime += deltaTime;
-            Time.time += Time.deltaTime;
+            Time.Advance(deltaTime);
             foreach (var behaviour in Behaviours.ToList().Where(v => v.isActiveAndEnabled && v.awoken))
             {
                 if (!behaviour.started)
