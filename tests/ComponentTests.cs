@@ -8,7 +8,6 @@ using Assets.Content.Scripts.Core.UI.Screens.MatchBall;
 using Assets.Content.Scripts.Core.UI.Screens.Options;
 using Assets.Content.Scripts.Core.UI.Screens.Quit;
 using Assets.Content.Scripts.Core.UI.Screens.TeamSelection;
-using Assets.Content.Scripts.System.ServerProvider;
 using Billing;
 using Example;
 using UnityEngine;
@@ -26,9 +25,7 @@ namespace Tests
 
         public ComponentTests()
         {
-            _scene = StartGame();
-            _scene.ApplicationController.DataBaseHolder.PlayerInformation =
-                new PlayerInformation { Name = "1234", CountryId = 3, Ranking = 1500 };
+            _scene = StartGameWithPlayer();
         }
 
         private Cup StartCupAsHome()

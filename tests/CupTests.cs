@@ -12,7 +12,6 @@ using Assets.Content.Scripts.Core.UI.Screens.TournamentResult.Defeat;
 using Assets.Content.Scripts.Core.UI.Screens.TournamentResult.SecondPlace;
 using Assets.Content.Scripts.Core.UI.Screens.TournamentResult.Victory;
 using Assets.Content.Scripts.Core.UI.Screens.Warning;
-using Assets.Content.Scripts.System.ServerProvider;
 using Example;
 using UnityEngine;
 using UnityEngine.UI;
@@ -29,9 +28,7 @@ namespace Tests
 
         public CupTests()
         {
-            _scene = StartGame();
-            _scene.ApplicationController.DataBaseHolder.PlayerInformation =
-                new PlayerInformation { Name = "1234", CountryId = 3, Ranking = 1500 };
+            _scene = StartGameWithPlayer();
         }
 
         private T Screen<T>(ScreenType type)

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Threading;
 using Assets.Content.Scripts.Core.UI.Screens.Cup;
+using Assets.Content.Scripts.System.ServerProvider;
 using Example;
 using UnityEngine;
 using UnityEngine.UI;
@@ -38,6 +39,15 @@ namespace Tests
         {
             var scene = MenuScene.Build(offline, server);
             Step(1);
+            return scene;
+        }
+
+        /// <summary>Offline, with the player information that the server would have given.</summary>
+        protected static MenuScene StartGameWithPlayer()
+        {
+            var scene = StartGame();
+            scene.ApplicationController.DataBaseHolder.PlayerInformation =
+                new PlayerInformation { Name = "1234", CountryId = 3, Ranking = 1500 };
             return scene;
         }
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -12,7 +11,6 @@ using Assets.Content.Scripts.Core.UI.Screens.HallOfFame;
 using Assets.Content.Scripts.Core.UI.Screens.Loading;
 using Assets.Content.Scripts.Core.UI.Screens.Login;
 using Assets.Content.Scripts.Core.UI.Screens.NoInternet;
-using Assets.Content.Scripts.System.ServerProvider.ServerRequest;
 using Example;
 using UnityEngine;
 using UnityEngine.UI;

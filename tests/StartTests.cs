@@ -1,19 +1,6 @@
 using System;
-using System.Diagnostics;
 using System.IO;
-using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using Assets.Content.Scripts.Core.UI;
-using Assets.Content.Scripts.Core.UI.Common;
-using Assets.Content.Scripts.Core.UI.Screens.HallOfFame;
-using Assets.Content.Scripts.Core.UI.Screens.Login;
-using Assets.Content.Scripts.Core.UI.Screens.NoInternet;
-using Assets.Content.Scripts.Core.UI.Screens.Rating;
-using Assets.Content.Scripts.System;
-using Assets.Content.Scripts.System.ServerProvider.ServerRequest;
-using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Tests
