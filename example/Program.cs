@@ -24,7 +24,7 @@ namespace Example
         private const string Help =
             "commands: show <ScreenType> | close | tap <Component[#n]> <Method> [args] | " +
             "click <Component[#n]> <field> [index] | wait <seconds> | " +
-            "play <homeShots> <homeGoals> <guestShots> <guestGoals> | screens | help | quit";
+            "play <userShots> <userGoals> <opponentShots> <opponentGoals> | screens | help | quit";
 
         public static void Main(string[] args)
         {
@@ -78,9 +78,11 @@ namespace Example
                     break;
                 case "play":
                     var numbers = words.Skip(1).Select(int.Parse).ToArray();
+                    var userIsHome = Cup.Instance.CurrentUserMatch.HomeTeam == Cup.Instance.UserTeam;
                     scene.GameManager.OnUserMatchFinished(new MatchStatistics
                     {
-                        HomeShots = numbers[0], HomeGoals = numbers[1], GuestShots = numbers[2], GuestGoals = numbers[3]
+                        HomeShots = numbers[userIsHome ? 0 : 2], HomeGoals = numbers[userIsHome ? 1 : 3],
+                        GuestShots = numbers[userIsHome ? 2 : 0], GuestGoals = numbers[userIsHome ? 3 : 1]
                     });
                     break;
                 case "screens":
