@@ -162,8 +162,8 @@ namespace Example
 
         private static void PrintObject(Transform transform, string path, StringBuilder output)
         {
-            foreach (var component in transform.gameObject.GetComponentsInChildren<Graphic>(false)
-                         .Where(v => v.transform == transform))
+            var component = transform.GetComponent<Graphic>();
+            if (component != null)
             {
                 var colour = component.color == Color.white ? string.Empty : $" ({component.color})";
                 if (component is Text text && text.text.Length > 0)
