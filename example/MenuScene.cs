@@ -19,6 +19,7 @@ using Assets.Content.Scripts.Core.UI.Screens.NeedUpdate;
 using Assets.Content.Scripts.Core.UI.Screens.NoInternet;
 using Assets.Content.Scripts.Core.UI.Screens.Options;
 using Assets.Content.Scripts.Core.UI.Screens.QuickLoading;
+using Assets.Content.Scripts.Core.UI.Screens.Start;
 using Assets.Content.Scripts.Core.UI.Screens.Quit;
 using Assets.Content.Scripts.Core.UI.Screens.Store;
 using Assets.Content.Scripts.Core.UI.Screens.TeamSelection;
@@ -45,6 +46,7 @@ namespace Example
             (ScreenType.QuickLoadingScreen, typeof(QuickLoadingScreen)),
             (ScreenType.NoInternetScreen, typeof(NoInternetScreen)),
             (ScreenType.LoginScreen, typeof(LoginScreen)),
+            (ScreenType.Start, typeof(StartScreen)),
             (ScreenType.NeedUpdateScreen, typeof(NeedUpdateScreen)),
             (ScreenType.StoreScreen, typeof(StoreScreen)),
             (ScreenType.TeamSelectionScreen, typeof(TeamSelection)),
@@ -75,7 +77,8 @@ namespace Example
             ["_elementsInRatingViews"] = 3, ["_toggles"] = 2, ["_completedMatchElements"] = 1,
             ["_hiddenWhenLoadingGameObjects"] = 1, ["_cupInResultScreenIcons"] = 2,
             ["_leageInResultScreenIcons"] = 2, ["_elementsWin"] = 1, ["_elementsNoteWin"] = 1,
-            ["_homeTeamFlags"] = 1, ["_guestTeamFlags"] = 1
+            ["_homeTeamFlags"] = 1, ["_guestTeamFlags"] = 1, ["_teamInRatingViews"] = 5,
+            ["_tickerContentViews"] = 3
         };
 
         private static readonly Dictionary<string, int> IntValues = new Dictionary<string, int>

@@ -44,6 +44,7 @@ namespace Tests
         private Cup StartSmallCup(int teamId = 5)
         {
             PlayerPrefs.SetInt("CURRENT_TEAM", teamId);
+            _scene.UIController.ShowScreen(ScreenType.CupSelectionScreen);
             _scene.GameManager.StartCup(0);
             return Cup.Instance;
         }
@@ -211,6 +212,8 @@ namespace Tests
             Assert.Equal(TournamentResult.None, Cup.Instance.CupFeatures.LasTournamentResult);
             defeat.OnStartNewLeageButtonClicked();
             Assert.False(_scene.GameManager.CupGameSavesExist);
+            Assert.True(IsOpen(ScreenType.Start));
+            Assert.False(IsOpen(ScreenType.CupSelectionScreen) || IsOpen(ScreenType.PlayOffScreen) || IsOpen(ScreenType.DefeatScreen));
         }
 
         [Fact]

@@ -1,6 +1,11 @@
 using System;
 using System.IO;
+using System.Linq;
 using Assets.Content.Scripts.Core.UI;
+using Assets.Content.Scripts.Core.UI.Screens.Login;
+using Assets.Content.Scripts.Core.UI.Screens.Start;
+using Assets.Content.Scripts.Core.UI.Screens.Start.Ticker;
+using UnityEngine;
 using Xunit;
 
 namespace Tests
@@ -23,6 +28,35 @@ namespace Tests
             Assert.False(IsOpen(scene, ScreenType.LoadingScreen));
             Assert.True(IsOpen(scene, ScreenType.LoginScreen));
             Assert.Contains(Logs, v => v.Contains("PlayerInformation is null"));
+        }
+
+        [Fact]
+        public void LoginHandsOnToTheStartScreenFilledFromTheSavedTeam()
+        {
+            var scene = StartGame();
+            PlayerPrefs.SetInt("CURRENT_TEAM", 4);
+            scene.Screens[ScreenType.LoginScreen].GetComponent<LoginScreen>().Close();
+
+            Assert.True(IsOpen(scene, ScreenType.Start));
+            var screen = scene.Screens[ScreenType.Start].GetComponent<StartScreen>();
+            var team = Field<TeamInStartScreenView>(screen, "_teamInStartScreenView");
+            Assert.Equal(("Spain", "5", "32"), (team.TeamNameHolder.text, team.CurrentTeamNumberHolder.text, team.TotalTeamsNumberHolder.text));
+            var rows = Field<TeamInRatingView[]>(screen, "_teamInRatingViews");
+            Func<int[]> highlighted = () => Enumerable.Range(0, rows.Length).Where(i => Field<GameObject>(rows[i], "_highlightedBackground").activeSelf).ToArray();
+            Assert.Equal(new[] { "1 BRAZIL 1480", "5 SPAIN 1300" }, new[] { rows[0], rows[4] }.Select(v => $"{v.PositionHolder.text} {v.NameHolder.text} {v.PointsHolder.text}"));
+            Assert.Equal(new[] { 4 }, highlighted());
+
+            var ticker = Field<Ticker>(screen, "_ticker");
+            var views = Field<TickerContentView[]>(ticker, "_tickerContentViews");
+            Assert.Equal(new[] { "Brazil", "Germany", "Argentina" }, views.Select(v => Text(v, "_nameHolder")));
+            views[0].TickerContentViewTransform.anchoredPosition = new Vector2(-1500f, 0f);
+            Step(7);
+            Assert.Equal(("France", "Germany"), (Text(views[0], "_nameHolder"), Text(views[1], "_nameHolder")));
+
+            PlayerPrefs.SetInt("CURRENT_TEAM", 0);
+            scene.UIController.ShowScreen(ScreenType.Start);
+            Assert.Equal(new[] { 0 }, highlighted());
+            Assert.NotEqual(Color.white, rows[4].NameHolder.color);
         }
 
         [Fact]

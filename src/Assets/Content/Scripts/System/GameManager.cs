@@ -37,6 +37,8 @@ namespace Assets.Content.Scripts.System
 
             var teams = ApplicationController.Instance.DataBaseHolder.TeamsList;
             new Cup(cupFeatures, teams, PlayerPrefs.GetInt(CurrentTeamNumberSaveKey, teams[0].TeamId));
+            // The cup selection hands on to the cup's first match.
+            _uiController.CloseScreen();
             GoToNextCupMatch();
         }
 
@@ -58,6 +60,8 @@ namespace Assets.Content.Scripts.System
             }
 
             cup.StartPlayOff();
+            // The group stage hands on to the play-off.
+            _uiController.CloseScreen();
             _uiController.ShowScreen(ScreenType.PlayOffScreen);
         }
 
@@ -96,6 +100,8 @@ namespace Assets.Content.Scripts.System
         private void FinishCup(ScreenType resultScreen, TournamentResult tournamentResult)
         {
             Cup.Instance.CupFeatures.LasTournamentResult = tournamentResult;
+            // The stage the cup ends in, the group or the play-off, hands on to the result.
+            _uiController.CloseScreen();
             _uiController.ShowScreen(resultScreen);
         }
     }

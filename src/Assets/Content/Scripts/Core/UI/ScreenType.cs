@@ -1,8 +1,7 @@
 namespace Assets.Content.Scripts.Core.UI
 {
     /// <summary>
-    /// The menu screens. Start, CountrySelectionScreen and RatingScreen have no screen in these
-    /// scripts.
+    /// The menu screens. CountrySelectionScreen and RatingScreen have no screen in these scripts.
     /// </summary>
     public enum ScreenType
     {
