@@ -125,6 +125,7 @@ namespace Assets.Content.Scripts.Core.UI.Screens.Start
             _nextTickerTeamIndex = tickerContents.Length;
 
             _ticker.UpdateContentInfo(tickerContents);
+            // The screen is initialized again when it is shown while open; one checker runs.
             _ticker.Deactivate();
             _ticker.Initialize();
         }
