@@ -290,7 +290,7 @@ public class InMatchResultView : IHighlightable
     /// </summary>
     private void UnHighlightField(Text field)
     {
-        field.color = OldUIController.Instance.HighlightColor;
+        field.color = Color.white;
         field.fontSize -= OldUIController.Instance.HighlightFontSizeDelta;
     }
 

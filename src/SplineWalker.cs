@@ -57,9 +57,9 @@ public class SplineWalker : MonoBehaviour {
                 {
                     if (_mode == SplineWalkerMode.Once)
                     {
-                        // Resets progress so a later StartWalking starts from the beginning. It
-                        // ends before moving, so the object stays at its last position short of
-                        // the end.
+                        // Moves to the end, then resets progress so a later StartWalking starts
+                        // from the beginning.
+                        _transform.localPosition = _spline.GetPoint(1f);
                         _progress = 0f;
                         yield break;
                     }

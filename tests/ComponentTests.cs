@@ -131,6 +131,8 @@ namespace Tests
             view.Highlight(1);
             Assert.Equal(OldUIController.Instance.HighlightColor, view.AITeamName.color);
             Assert.Equal(Color.white, view.UserTeamName.color);
+            view.UnHighlight(1);
+            Assert.Equal(Color.white, view.AITeamName.color);
             view.SetElements(false);
             Assert.Equal((false, true), (Field<GameObject[]>(view, "_elementsWin")[0].activeSelf, Field<GameObject[]>(view, "_elementsNoteWin")[0].activeSelf));
 

@@ -40,11 +40,17 @@ namespace Tests
         {
             var layer = _scene.Create<AudienceLayer>();
             var crowd = Field<Material>(layer, "_audienceMaterial");
+            var audience = new Audience();
+            MenuScene.SetField(audience, "_audienceLayers", new[] { layer });
+            audience.Run();
             Step(200, 0.05f);
             Assert.Equal(1f / 3f, crowd.mainTextureOffset.y, 3);
             Step(400, 0.05f);
             Assert.Equal(1f, crowd.mainTextureOffset.y, 3);
             Step(600, 0.05f);
+            Assert.Equal(0f, crowd.mainTextureOffset.y, 3);
+            layer.Stop();
+            Step(200, 0.05f);
             Assert.Equal(0f, crowd.mainTextureOffset.y, 3);
 
             var banners = _scene.Create<StadiumBanners>();
@@ -53,15 +59,15 @@ namespace Tests
             MenuScene.SetField(banners, "_dynamicModeEnabled", true);
             banners.Activate();
             Assert.Equal(0.25f, config.BannerMaterial.mainTextureScale.y);
-            Step(23, 0.05f);
-            Assert.Equal(0.24f, config.BannerMaterial.mainTextureOffset.y, 3);
-            Step(100, 0.05f);
-            Assert.Equal(0.24f, config.BannerMaterial.mainTextureOffset.y, 3);
-            Step(102, 0.05f);
-            Assert.Equal(0.26f, config.BannerMaterial.mainTextureOffset.y, 3);
+            Step(30, 0.05f);
+            Assert.Equal(0.25f, config.BannerMaterial.mainTextureOffset.y, 3);
+            Step(220, 0.05f);
+            Assert.Equal(0.5f, config.BannerMaterial.mainTextureOffset.y, 3);
+            Step(210, 0.05f);
+            Assert.Equal(0.61f, config.BannerMaterial.mainTextureOffset.y, 3);
             banners.Deactivate();
             Step(10, 0.05f);
-            Assert.Equal(0.26f, config.BannerMaterial.mainTextureOffset.y, 3);
+            Assert.Equal(0.61f, config.BannerMaterial.mainTextureOffset.y, 3);
         }
 
         [Fact]
@@ -90,6 +96,7 @@ namespace Tests
                 var active = heads.Where(v => Field<GameObject>(v, "_faceGameObject").activeSelf).ToArray();
                 Assert.Single(active);
                 Assert.Equal("face" + System.Array.IndexOf(heads, active[0]), body.materials[0].mainTexture.name);
+                Assert.Equal(body.materials[0].mainTexture, Field<SkinnedMeshRenderer>(active[0], "_faceMesh").material.mainTexture);
                 Assert.StartsWith("playerBootsTextures", body.materials[1].mainTexture.name);
                 skins.Add(body.materials[0].mainTexture.name);
             }
@@ -179,7 +186,7 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData(SplineWalkerMode.Once, 1.2f, 0.9f)]
+        [InlineData(SplineWalkerMode.Once, 1.2f, 1f)]
         [InlineData(SplineWalkerMode.Loop, 1.2f, 0.2f)]
         [InlineData(SplineWalkerMode.PingPong, 1.2f, 0.8f)]
         [InlineData(SplineWalkerMode.PingPong, 2.4f, 0.4f)]

@@ -43,9 +43,9 @@ namespace Assets.Content.Scripts.Core.Offline
 
             for (var i = 0; i < teamsDataComponents.Length; i += TeamFieldsCount)
             {
-                // Stops when fewer than two tokens remain, such as the empty token after a
-                // trailing newline. int.Parse throws on a non-numeric field.
-                if (i >= teamsDataComponents.Length - 1)
+                // Stops when fewer tokens than a whole record remain, such as the empty tokens
+                // after trailing newlines. int.Parse throws on a non-numeric field.
+                if (i > teamsDataComponents.Length - TeamFieldsCount)
                     break;
 
                 Singleton<ApplicationController>.Instance.DataBaseHolder.TeamsList.Add(new TeamsRankings(-1, teamsDataComponents[i], -1, int.Parse(teamsDataComponents[i + 1]),

@@ -10,8 +10,7 @@ namespace Assets.Content.Scripts.Core.Match.Audience
 
         public void Run()
         {
-            // Each layer also starts a coroutine in its own Awake, so this adds another one per
-            // layer.
+            // Each layer also starts a coroutine in its own Awake; this one takes its place.
             for(var i = 0; i < _audienceLayers.Length; i++)
                 _audienceLayers[i].RunLayers();
         }

@@ -40,12 +40,12 @@ namespace Assets.Content.Scripts.Core.Match.Audience
 
         public void RunLayers()
         {
+            Stop();
             _layerCoroutine = StartCoroutine(SetNextLayerCoroutine());
         }
 
         public void Stop()
         {
-            // Only the most recently started coroutine is tracked, so only that one stops.
             if (_layerCoroutine != null)
                 StopCoroutine(_layerCoroutine);
         }

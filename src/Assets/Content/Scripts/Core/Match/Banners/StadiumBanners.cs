@@ -70,15 +70,14 @@ namespace Assets.Content.Scripts.Core.Match.Banners
                     if (newOffsetY > 1f)
                         newOffsetY = 0f;
                     
-                    // Pauses on a row boundary, such as 0.25 or 0.5 with four rows. The wait holds
-                    // the loop for every banner.
-                    if (Math.Abs(newOffsetY % _bannerConfigs[i].Step) < 0.001f)
+                    _bannerConfigs[i].BannerMaterial.mainTextureOffset = new Vector2(_bannerConfigs[i].BannerMaterial.mainTextureOffset.x, newOffsetY);
+
+                    // Pauses on a row boundary, such as 0.25 or 0.5 with four rows, also where the
+                    // summed offset lands just below it. The wait holds the loop for every banner.
+                    if (Math.Abs(Math.IEEERemainder(newOffsetY, _bannerConfigs[i].Step)) < 0.001f)
                     {
                         yield return new WaitForSeconds(_bannerConfigs[i].Delay);
                     }
-
-                    _bannerConfigs[i].BannerMaterial.mainTextureOffset = new Vector2(_bannerConfigs[i].BannerMaterial.mainTextureOffset.x, newOffsetY);
-
 
                     // Banners take turns, one per fixed step, so with n configs each advances
                     // every n-th step.

@@ -61,9 +61,8 @@ namespace Assets.Content.Scripts.Core.Pawn.Appearance
             _randomIndex = Random.Range(0, _faceAndBodyWithoutHairTextures.Length);
 
             var hairTexture = _hairTextures[Random.Range(0, _hairTextures.Length)];
-            // Drawn independently of _randomIndex, so the face texture can differ from the body
-            // skin.
-            var faceTexture = _faceAndBodyWithoutHairTextures[Random.Range(0, _faceAndBodyWithoutHairTextures.Length)];
+            // The same texture as the body skin, so face and body match.
+            var faceTexture = _faceAndBodyWithoutHairTextures[_randomIndex];
 
             _headAppearances[_randomIndex].Initialize(hairTexture, faceTexture, true);
         }
