@@ -98,8 +98,10 @@ namespace Tests
             }
         }
 
-        [Fact]
-        public void HallOfFameShowsTheSeasonsAndTheirFinalists()
+        [Theory]
+        [InlineData(3, 3)]
+        [InlineData(4, 2)]
+        public void HallOfFameShowsTheSeasonsAndTheirFinalists(int viewsInPanel, int panels)
         {
             StartServer();
             MenuScene scene;
@@ -113,11 +115,12 @@ namespace Tests
                 _server.Kill();
             }
 
-            scene.UIController.ShowScreen(ScreenType.HallOfFameScreen);
             var screen = scene.Screens[ScreenType.HallOfFameScreen].GetComponent<HallOfFameScreen>();
+            MenuScene.SetField(screen, "_seasonInfoViewsInPanelCount", viewsInPanel);
+            scene.UIController.ShowScreen(ScreenType.HallOfFameScreen);
             var views = scene.Find<SeasonInfoView>().Where(v => v.gameObject.activeInHierarchy).ToArray();
             Assert.Equal(8, views.Length);
-            Assert.Equal(3, scene.Find<SeasonInfoPanel>().Count(v => v.gameObject.activeInHierarchy));
+            Assert.Equal(panels, scene.Find<SeasonInfoPanel>().Count(v => v.gameObject.activeInHierarchy));
             Assert.Equal(("SEASON 8", "12-01"), (views[0].NameHolder.text, views[0].StartDateHolder.text));
             var days = (new DateTime(2027, 6, 30) - DateTime.Today).Days.ToString();
             Assert.Equal((false, days), (views[0].IsCompleted, views[0].DaysLeftHolder.text));

@@ -93,11 +93,11 @@ namespace Assets.Content.Scripts.Core.UI.Screens.HallOfFame
                 // After reversing, the newest of the taken seasons comes first and index 0 is
                 // treated as the running one.
                 _allSeasonsInfos.Reverse();
-                // Example: 4 seasons with 3 views per panel give 4 / 3 + 1 = 2 panels; exactly 3
-                // seasons give 1.
+                // Example: 4 seasons with 3 views per panel give 3 / 3 + 1 = 2 panels; exactly 3
+                // seasons give 1, and 6 give 2.
                 _panelsCount = _activeSeasonsDelta <= _seasonInfoViewsInPanelCount
                     ? 1
-                    : (_activeSeasonsDelta / _seasonInfoViewsInPanelCount) + 1;
+                    : ((_activeSeasonsDelta - 1) / _seasonInfoViewsInPanelCount) + 1;
 
                 // Both arrays must exist before instantiation, and panels before views, because
                 // each view is parented to a panel.
