@@ -180,7 +180,7 @@ namespace Assets.Content.Scripts.Core.UI.Screens.HallOfFame
         }
 
         private void InitializeSeasonInfoViewsWithTeamsData(
-            IDictionary<int, List<SeasonTeamsFinalistsData>> teamsFinalistses)
+            IDictionary<int, List<SeasonTeamsFinalistsData>> teamsFinalists)
         {
             // Starts at 1 and skips index 0, the running season, and every season not marked
             // completed.
@@ -195,7 +195,7 @@ namespace Assets.Content.Scripts.Core.UI.Screens.HallOfFame
                 // throws.
                 InitializeSeasonInfoViewRatingElementsWithTeams(
                     _seasonInfoViews[i],
-                    teamsFinalistses[_allSeasonsInfos[i].SeasonId]);
+                    teamsFinalists[_allSeasonsInfos[i].SeasonId]);
             }
         }
 

@@ -59,11 +59,11 @@ namespace Assets.Content.Scripts.Core.UI.Screens.Cup.CupSelection
             _unlockWindow.SetActive(false);
         }
         
-        private void InitializeTournamentViews(IList<CupFeatures> cupFeatureses)
+        private void InitializeTournamentViews(IList<CupFeatures> cupFeaturesList)
         {
             // Views and cups are matched by index, so a count mismatch logs an error and leaves
             // every view unset rather than filling only some.
-            if (cupFeatureses.Count != _tournamentViews.Length)
+            if (cupFeaturesList.Count != _tournamentViews.Length)
             {
                 Debug.LogError("Invalid arrays!");
                 return;
@@ -71,7 +71,7 @@ namespace Assets.Content.Scripts.Core.UI.Screens.Cup.CupSelection
 
             for (int i = 0; i < _tournamentViews.Length; i++)
             {
-                InitializeTournamentView(_tournamentViews[i], cupFeatureses[i]);
+                InitializeTournamentView(_tournamentViews[i], cupFeaturesList[i]);
             }
         }
 
