@@ -64,18 +64,15 @@ public class Group<T> where T : Team
     /// </summary>
     public Group<T> GetSortedInstance()
     {
-        var group = this;
-        group.Sort();
-        return group;
+        Sort();
+        return this;
     }
 
     private long GetNumberOfMatchesInGroup(int teamsInGroup)
     {
         // Counts the pairs as n!/((n-2)!·2!); for 4 teams that is 24/2/2 = 6.
-        var result = MathUtility.Factorial(teamsInGroup)/
-                     MathUtility.Factorial(teamsInGroup - 2)/
-                     MathUtility.Factorial(2);
-
-        return result;
+        return MathUtility.Factorial(teamsInGroup)/
+               MathUtility.Factorial(teamsInGroup - Match<T>.TeamsInMatch)/
+               MathUtility.Factorial(Match<T>.TeamsInMatch);
     }
 }

@@ -29,10 +29,10 @@ public class PlayOffStage<T> where T : Team
     private static Match<T>[] CreateMatches(T[] teams)
     {
         // Teams are paired 0-1, 2-3 and so on; with an odd count the last team is left out.
-        var result = new Match<T>[teams.Length/2];
-        for (var i = 0; i < teams.Length/2; i++)
+        var result = new Match<T>[teams.Length/Match<T>.TeamsInMatch];
+        for (var i = 0; i < teams.Length/Match<T>.TeamsInMatch; i++)
         {
-            result[i] = new Match<T>(teams[i*2], teams[i*2 + 1]);
+            result[i] = new Match<T>(teams[i*Match<T>.TeamsInMatch], teams[i*Match<T>.TeamsInMatch + 1]);
         }
         return result;
     }
